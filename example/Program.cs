@@ -106,7 +106,8 @@ public static class Host
     {
         foreach (var g in shown == null ? GameObject.All : new List<GameObject> { shown })
             Console.WriteLine($"{g.name} {(g.activeInHierarchy ? "active" : "inactive")} at {g.transform.position}");
-        foreach (var c in shown?.components ?? new List<Component>())
+        if (shown == null) return;
+        foreach (var c in shown.components)
         {
             Console.WriteLine(c.GetType().Name);
             foreach (var f in c.GetType().GetFields())

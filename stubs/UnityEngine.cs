@@ -50,6 +50,7 @@ namespace UnityEngine
             var go = (GameObject)target;
             foreach (var child in GameObject.All.Where(g => g.parent == go).ToList()) Destroy(child);
             go.destroyed = true;
+            foreach (var c in go.components) c.destroyed = true;
             GameObject.All.Remove(go);
         }
     }
