@@ -5,14 +5,14 @@ public class PipetTool : Tool
     public override void OnPick()
     {
 		base.OnPick ();
-        this.GetComponent<Transform>().rotation = Quaternion.Euler(transform.rotation.x,transform.rotation.y,0);
+        this.GetComponent<Transform>().rotation = Quaternion.Euler(transform.rotation.eulerAngles.x,transform.rotation.eulerAngles.y,0);
     }
 
     public override void OnDrop()
     {
 		base.OnDrop();
         // Rests at 270 degrees on z; while held it is 0.
-        this.GetComponent<Transform>().rotation = Quaternion.Euler(transform.rotation.x, transform.rotation.y, 270);
+        this.GetComponent<Transform>().rotation = Quaternion.Euler(transform.rotation.eulerAngles.x, transform.rotation.eulerAngles.y, 270);
     }
 
 }

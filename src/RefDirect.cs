@@ -41,7 +41,7 @@ public class RefDirect : MonoBehaviour
     {
         // Passing a body makes this a POST request, which lets the User-Agent header be sent with
         // it.
-        var www = new WWW(JsonUrl, Encoding.UTF8.GetBytes("data"), UserAgent);
+        using var www = new WWW(JsonUrl, Encoding.UTF8.GetBytes("data"), UserAgent);
 
         yield return www;
 
@@ -176,12 +176,13 @@ public class RefDirect : MonoBehaviour
         Debug.Log("Start Download img "+ pictureURL);
         if (index < ButtonsImage.Length)
         {
-            var url = new WWW(pictureURL);
+            using var url = new WWW(pictureURL);
             yield return url;
             Debug.Log("Img download complete");
             Texture2D newImg = new Texture2D(200, 200, TextureFormat.ARGB32, false);
             url.LoadImageIntoTexture(newImg);
-            ButtonsImage[index].GetComponent<RawImage>().texture = newImg;
+            if (url.error == null)
+                ButtonsImage[index].GetComponent<RawImage>().texture = newImg;
 
             if(url.error != null)
             {

@@ -9,13 +9,13 @@ public class ScissorsTool : Tool
     {
         base.OnPick();
         // Held at z 0; on drop it goes back to a 50-degree tilt.
-        this.GetComponent<Transform>().rotation = Quaternion.Euler(transform.rotation.x, transform.rotation.y, 0);
+        this.GetComponent<Transform>().rotation = Quaternion.Euler(transform.rotation.eulerAngles.x, transform.rotation.eulerAngles.y, 0);
         
     }
     public override void OnDrop()
     {
         base.OnDrop();
-        this.GetComponent<Transform>().rotation = Quaternion.Euler(transform.rotation.x, transform.rotation.y, 50);
+        this.GetComponent<Transform>().rotation = Quaternion.Euler(transform.rotation.eulerAngles.x, transform.rotation.eulerAngles.y, 50);
         // "ss" is set while in use and cleared here, so the animation stops on release.
         GetComponent<Animator>().SetBool("ss", false);
     }

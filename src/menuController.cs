@@ -28,7 +28,7 @@ public class menuController : MonoBehaviour {
 
 	}
 
-	void FixedUpdate ()
+	void Update ()
 	{
 		if(Input.GetKeyDown(KeyCode.Escape))
 		{

@@ -24,6 +24,18 @@ namespace UnityEngine
             float cx = MathF.Cos(x * h), sx = MathF.Sin(x * h), cy = MathF.Cos(y * h), sy = MathF.Sin(y * h), cz = MathF.Cos(z * h), sz = MathF.Sin(z * h);
             return new Quaternion(sx * cy * cz + cx * sy * sz, cx * sy * cz - sx * cy * sz, cx * cy * sz - sx * sy * cz, cx * cy * cz + sx * sy * sz);
         }
+
+        // The angles Euler takes back, each in [0, 360).
+        public Vector3 eulerAngles
+        {
+            get
+            {
+                static float Degrees(float radians) => (radians * 180f / MathF.PI % 360f + 360f) % 360f;
+                return new Vector3(Degrees(MathF.Asin(Math.Clamp(2 * (w * x - y * z), -1f, 1f))),
+                    Degrees(MathF.Atan2(2 * (w * y + x * z), 1 - 2 * (x * x + y * y))),
+                    Degrees(MathF.Atan2(2 * (w * z + x * y), 1 - 2 * (x * x + z * z))));
+            }
+        }
     }
 
     public record struct Color(float r, float g, float b, float a);

@@ -8,7 +8,7 @@ using System.Text;
 
 namespace UnityEngine
 {
-    public class WWW
+    public class WWW : IDisposable
     {
         static readonly HttpClient client = new HttpClient();
         public string error;
@@ -41,5 +41,7 @@ namespace UnityEngine
 
         // Keeps the bytes undecoded: nothing is drawn.
         public void LoadImageIntoTexture(Texture2D texture) => texture.data = bytes;
+
+        public void Dispose() => bytes = null;
     }
 }
