@@ -84,7 +84,7 @@ public static class Host
         }
     }
 
-    static GameObject Named(string name) =>
+    public static GameObject Named(string name) =>
         GameObject.All.FirstOrDefault(g => g.name == name) ?? throw new ArgumentException("no object " + name);
 
     // Presses the mouse on the object, moves it to (x, y), then n frames up and down there.

@@ -73,7 +73,7 @@ namespace UnityEngine
         public static readonly List<GameObject> All = new List<GameObject>();
         public readonly List<Component> components = new List<Component>();
         public GameObject parent;
-        public bool activeSelf = true;
+        public bool activeSelf;
         public bool kept;
 
         public GameObject(string name, GameObject parent = null, bool active = true)

@@ -12,8 +12,7 @@ public class CrossPromotionTests : Play
     {
         var folder = Directory.CreateTempSubdirectory().FullName;
         if (list != null) File.WriteAllText(Path.Combine(folder, "list.json"), list);
-        if (icon) Directory.CreateDirectory(Path.Combine(folder, "icons"));
-        if (icon) File.WriteAllBytes(Path.Combine(folder, "icons", "one.png"), new byte[] { 1 });
+        if (icon) File.WriteAllBytes(Path.Combine(Directory.CreateDirectory(Path.Combine(folder, "icons")).FullName, "one.png"), new byte[] { 1 });
         return new Uri(folder + "/").AbsoluteUri;
     }
 

@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -48,7 +47,7 @@ public abstract class Play
         }
     }
 
-    protected static GameObject Get(string name) => GameObject.All.First(g => g.name == name);
+    protected static GameObject Get(string name) => Host.Named(name);
     protected static T Get<T>(string name) => Get(name).GetComponent<T>();
     protected static GameController Controller => Get<GameController>("Controller");
     protected static float Bar => Get<UnityEngine.UI.Slider>("ProgressBar").value;
