@@ -101,20 +101,20 @@ public class RefDirect : MonoBehaviour
             AndroidRedirectUrls = new List<string>(ButtonsImage.Length);
             JSONNode parsedJson = JSON.Parse(JsonData);
 
-            List<int> _10Range = new List<int>(parsedJson.Count);
+            List<int> shuffledIndices = new List<int>(parsedJson.Count);
             for (int i = 0; i < parsedJson.Count; i++)
             {
-                _10Range.Add(i);
+                shuffledIndices.Add(i);
             }
 
             // Swaps each position with a random position anywhere in the list; Random.Range
             // excludes its upper bound, so every index is valid.
-            for (int i = 0; i < _10Range.Count; i++)
+            for (int i = 0; i < shuffledIndices.Count; i++)
             {
-                int tempIndex = _10Range[i];
-                int randomIndex = UnityEngine.Random.Range(0, _10Range.Count);
-                _10Range[i] = _10Range[randomIndex];
-                _10Range[randomIndex] = tempIndex;
+                int tempIndex = shuffledIndices[i];
+                int randomIndex = UnityEngine.Random.Range(0, shuffledIndices.Count);
+                shuffledIndices[i] = shuffledIndices[randomIndex];
+                shuffledIndices[randomIndex] = tempIndex;
             }
 
             
@@ -125,20 +125,20 @@ public class RefDirect : MonoBehaviour
             {
                 if (i < parsedJson.Count)
                 {
-                    AndroidRedirectUrls.Add(parsedJson[_10Range[i]]["android"].Value);
-                    IosRedirectUrls.Add(parsedJson[_10Range[i]]["ios"].Value);
-                    Debug.Log("Ios links add " + parsedJson[_10Range[i]]["ios"].Value);
-                    Debug.Log("Android links add " + parsedJson[_10Range[i]]["android"].Value);
-                    StartCoroutine(LoadImage(i, FttpUrl + "icons/" + parsedJson[_10Range[i]]["icon"].Value));
+                    AndroidRedirectUrls.Add(parsedJson[shuffledIndices[i]]["android"].Value);
+                    IosRedirectUrls.Add(parsedJson[shuffledIndices[i]]["ios"].Value);
+                    Debug.Log("Ios links add " + parsedJson[shuffledIndices[i]]["ios"].Value);
+                    Debug.Log("Android links add " + parsedJson[shuffledIndices[i]]["android"].Value);
+                    StartCoroutine(LoadImage(i, FttpUrl + "icons/" + parsedJson[shuffledIndices[i]]["icon"].Value));
                 }
             }
             // This is set before the icons finish downloading, and a failed icon clears it again.
             SuccessLoad = true;
 
             // Shows at most two buttons, for example 1 entry gives 1 button and 5 entries give 2.
-            if (_10Range.Count < 2)
+            if (shuffledIndices.Count < 2)
             {
-                EnableBtns(_10Range.Count);
+                EnableBtns(shuffledIndices.Count);
             }
             else
             {
@@ -176,15 +176,15 @@ public class RefDirect : MonoBehaviour
         Debug.Log("Start Download img "+ pictureURL);
         if (index < ButtonsImage.Length)
         {
-            using var url = new WWW(pictureURL);
-            yield return url;
+            using var www = new WWW(pictureURL);
+            yield return www;
             Debug.Log("Img download complete");
             Texture2D newImg = new Texture2D(200, 200, TextureFormat.ARGB32, false);
-            url.LoadImageIntoTexture(newImg);
-            if (url.error == null)
+            www.LoadImageIntoTexture(newImg);
+            if (www.error == null)
                 ButtonsImage[index].GetComponent<RawImage>().texture = newImg;
 
-            if(url.error != null)
+            if(www.error != null)
             {
                 SuccessLoad = false;
                 Debug.Log("SuccessLoad = false");
