@@ -14,7 +14,7 @@ public class Tool : MonoBehaviour
 
     public List<GameObject> Targets;
     public GameObject HelpImage;
-    //How many second to plete the tool
+    //How many seconds to complete the tool
     public float Duration = 1f;
     /// <summary>
     /// Seconds spent on each target, capped at Duration by Update.
@@ -217,13 +217,13 @@ public class Tool : MonoBehaviour
     {
         currentTarget = target;
         isInUse = true;
-        UseScript useeer = target.GetComponent<UseScript>();
-        if (useeer != null)
+        UseScript useScript = target.GetComponent<UseScript>();
+        if (useScript != null)
         {
             // Passes the fraction done, e.g. 0.5 seconds of a 2-second Duration gives 0.25. Before
             // the first frame of progress nothing is passed.
             if (TargetProgress.ContainsKey(currentTarget))
-                useeer.Use(TargetProgress[currentTarget] / Duration);
+                useScript.Use(TargetProgress[currentTarget] / Duration);
         }
     }
 
