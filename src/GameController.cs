@@ -98,10 +98,9 @@ public class GameController : MonoBehaviour
     {
         for (int i = 0; i < CurrentTool.Targets.Count; i++)
         {
-            bool result = Vector3.Distance(CurrentTool.Pivot.position,
-            CurrentTool.Targets[i].transform.position) <= CurrentTool.RADIUS;
-            if (result)
-                return result;
+            if (Vector3.Distance(CurrentTool.Pivot.position,
+            CurrentTool.Targets[i].transform.position) <= CurrentTool.RADIUS)
+                return true;
         }
         return false;
     }
