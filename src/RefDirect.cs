@@ -183,8 +183,7 @@ public class RefDirect : MonoBehaviour
             www.LoadImageIntoTexture(newImg);
             if (www.error == null)
                 ButtonsImage[index].GetComponent<RawImage>().texture = newImg;
-
-            if(www.error != null)
+            else
             {
                 SuccessLoad = false;
                 Debug.Log("SuccessLoad = false");
